@@ -32,7 +32,7 @@ public class VehicleUI : MonoBehaviour
 	public UILabel penalty,timerTxt;
 	public UIProgressBar progressObj;
 	int baseTime = 0;
-	public GameObject acci,brk;
+	public GameObject acci,brk,steer;
 	public SmoothFollow smObj;
 	
 	int acciFingId = -1;
@@ -181,6 +181,8 @@ public class VehicleUI : MonoBehaviour
 		// If truckType is not 0 to 2, currentvehicle is null here and both buttons get null.
 		acci.GetComponent<ButtonOnPress>().setVechContrl(currentvehicle);
 		brk.GetComponent<ButtonOnPress>().setVechContrl(currentvehicle);
+		steer.GetComponent<rotateSteer>().updateVechileContl(vhCtr);
+		arrowObj.currentVechile = currentvehicle;
 		
 		StartCoroutine("showBanerCor");
 	}

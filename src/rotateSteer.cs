@@ -97,10 +97,6 @@ public float speedRotateBack = 1000;
 		
 		if (!Mathf.Approximately(0,wheelAngle)) {
 			log ("Resetting wheel angle: " + wheelAngle);
-			// The scaled value is worked out before the angle shrinks, so the truck gets the value
-			// from one frame before.
-			doSteeringWidgetRotation ();
-			
 			float speed = speedRotateBack * Time.deltaTime;
 			
 			
@@ -109,7 +105,6 @@ public float speedRotateBack = 1000;
 			if (Mathf.Abs (speed) > Mathf.Abs (wheelAngle)) {
 				
 				wheelAngle = 0;
-				return;
 			}
 			else
 			{
@@ -118,7 +113,7 @@ public float speedRotateBack = 1000;
 				else
 					wheelAngle += speed;
 							}
-			
+			doSteeringWidgetRotation ();
 			vhCont.updateSteerWheel(wheelAngleScaledToOne);
 		} else {
 			wheelAngle = 0;

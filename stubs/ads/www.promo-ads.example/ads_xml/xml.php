@@ -1,0 +1,1 @@
+com.example.parking###http://www.promo-ads.example/icons/parking.png|com.example.racing###http://www.promo-ads.example/icons/racing.png
