@@ -87,7 +87,7 @@ public class AppIconCode : MonoBehaviour
         else
         {
             Debug.Log("WWW Error: " + www.error);
-			
+			img.SetActive(false);
         }
     }
 

@@ -295,11 +295,11 @@ public class JobTests
 	}
 
 	[Fact]
-	public void PromoIcon_MissingFeedIsLoggedAndLeavesTheIcon()
+	public void PromoIcon_MissingFeedIsLoggedAndHidesTheIcon()
 	{
 		Web(null);
 		Play("gameScene", "wait 0.1");
 		Assert.Contains("WWW Error: ", output.ToString());
-		Assert.Null(Find("img1").GetComponent<UITexture>().mainTexture);
+		Assert.Null(Find("img1"));
 	}
 }
