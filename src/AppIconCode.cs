@@ -32,7 +32,7 @@ public class AppIconCode : MonoBehaviour
 	
 	private void OnBtnClick(GameObject obj)
     {
-        switch (obj.gameObject.name)
+        switch (obj.name)
         {
             case "img1":
                 OpenthisUrl();

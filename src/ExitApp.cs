@@ -27,7 +27,7 @@ public class ExitApp : MonoBehaviour
 
     private void OnButtonClick(GameObject obj)
     {
-        switch (obj.gameObject.name)
+        switch (obj.name)
         {
             case "yesBtn": Application.Quit(); break;
             case "noBtn":

@@ -151,16 +151,16 @@ public class VehicleUI : MonoBehaviour
 
 						switch (GameConstant.truckType) {
 			case 0:
-				currentvehicle = (GameObject)Instantiate((GameObject)Resources.Load ("truck0"));
-				soundAcc.GetComponent<AudioSource>().audio.clip =(AudioClip) Instantiate((AudioClip)Resources.Load("vichel_1 sound"));
+				currentvehicle = (GameObject)Instantiate(Resources.Load ("truck0"));
+				soundAcc.GetComponent<AudioSource>().clip =(AudioClip) Instantiate(Resources.Load("vichel_1 sound"));
 				break;
 						case 1:
-				currentvehicle = (GameObject)Instantiate((GameObject)Resources.Load ("truck1"));
-				soundAcc.GetComponent<AudioSource>().audio.clip =(AudioClip) Instantiate((AudioClip)Resources.Load("vichel_2 sound"));
+				currentvehicle = (GameObject)Instantiate(Resources.Load ("truck1"));
+				soundAcc.GetComponent<AudioSource>().clip =(AudioClip) Instantiate(Resources.Load("vichel_2 sound"));
 				break;
 						case 2:
-				currentvehicle = (GameObject)Instantiate((GameObject)Resources.Load ("truck2"));
-				soundAcc.GetComponent<AudioSource>().audio.clip =(AudioClip) Instantiate((AudioClip)Resources.Load("vichel_3 sound"));
+				currentvehicle = (GameObject)Instantiate(Resources.Load ("truck2"));
+				soundAcc.GetComponent<AudioSource>().clip =(AudioClip) Instantiate(Resources.Load("vichel_3 sound"));
 				break;
 			}
 
@@ -168,7 +168,7 @@ public class VehicleUI : MonoBehaviour
 			if (currentvehicle != null) {
 				currentvehicle.transform.position = new Vector3 (-2,currentvehicle.transform.position.y, 35.6751F);
 
-				vhCtr = currentvehicle.gameObject.GetComponent<VehicleController> ();
+				vhCtr = currentvehicle.GetComponent<VehicleController> ();
 				
 				GameObject comObject = GameObject.Find (currentvehicle.name + "/com");
 				Debug.Log(comObject);
@@ -194,8 +194,8 @@ public class VehicleUI : MonoBehaviour
 	}
 	
 	void  OnBtnClick(GameObject obj){  
-		Debug.Log (obj.gameObject.name);
-		switch (obj.gameObject.name) {
+		Debug.Log (obj.name);
+		switch (obj.name) {
 		case "moregame":
 			Application.OpenURL ("market://search?q=pub:Sample+Studio");
 						break;
@@ -269,7 +269,7 @@ public class VehicleUI : MonoBehaviour
 		// The first tick shows 1 right away; the value counts up and is never reset during the
 		// level.
 		baseTime++;
-		timerTxt.GetComponent<UILabel>().text = baseTime.ToString();
+		timerTxt.text = baseTime.ToString();
 		yield return new WaitForSeconds(1.0F);
 		if(!GameConstant.gameFinish)
 		{
@@ -319,7 +319,7 @@ public class VehicleUI : MonoBehaviour
 				soundAcc.GetComponent<AudioSource>().enabled = false;
 				breaksnd.GetComponent<AudioSource>().enabled = false;
 				engineSnd.GetComponent<AudioSource>().enabled = false;
-				timeOutSnd.GetComponent<AudioSource>().audio.Play();
+				timeOutSnd.GetComponent<AudioSource>().Play();
            
 				currentvehicle.rigidbody.isKinematic = true;
 				GameConstant.gameFinish = true;
