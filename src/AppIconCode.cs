@@ -50,11 +50,9 @@ public class AppIconCode : MonoBehaviour
          if (www.error == null)
         {
             Debug.Log("WWW Ok!: " + www.data);
-          	var str = www.data;
-		
 			// Feed entries are separated by '|' and each entry is "package###imageUrl"; the pick
 			// is uniform, so with 4 entries Range(0,4) yields 0 to 3.
-			var result=Regex.Split(str,"\\|");
+			var result=Regex.Split(www.data,"\\|");
 			 int rmprn=UnityEngine.Random.Range(0,result.Length);
 			 Debug.Log("result.Length::: "+result.Length);
 			 Debug.Log("rmprnrmprn::: "+rmprn);

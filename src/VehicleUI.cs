@@ -48,13 +48,11 @@ public class VehicleUI : MonoBehaviour
 	{
 		// An empty or missing "starData" leaves nine null slots, which concatenate as empty
 		// strings, so the saved string still has nine fields.
-		string strData = string.Empty;
 		string[] spArr = new string[9];
-		strData = 	PlayerPrefs.GetString("starData");
+		string strData = PlayerPrefs.GetString("starData");
 		if(strData != string.Empty)
 		{
-			char[] charSpl = "|".ToCharArray();
-			spArr=	strData.Split(charSpl);
+			spArr=	strData.Split('|');
 			Debug.Log(spArr.Length);
 		}
 		string val = "0";
@@ -88,10 +86,6 @@ public class VehicleUI : MonoBehaviour
 			if(i<spArr.Length-1)
 			{
 				postasd = postasd + "|";
-			}
-			else
-			{
-				postasd = postasd;
 			}
 		}
 		Debug.Log("result"+ postasd);
@@ -225,7 +219,7 @@ public class VehicleUI : MonoBehaviour
 			currentvehicle.rigidbody.isKinematic = true;
 			GameConstant.gameFinish = true;
 			GameConstant.finishType =2;
-			GameConstant.wl1 = false;GameConstant.wl2 = false;GameConstant.wl3 = false; GameConstant.wl3 = false;
+			GameConstant.wl1 = false;GameConstant.wl2 = false;GameConstant.wl3 = false;
 			// Stars are stored before levelNo is incremented below, so they go to the level just
 			// played.
 			postStarData(baseTime);
@@ -273,9 +267,7 @@ public class VehicleUI : MonoBehaviour
 		yield return new WaitForSeconds(1.0F);
 		if(!GameConstant.gameFinish)
 		{
-			if(baseTime == 0)
-			{}
-			else
+			if(baseTime != 0)
 			{
 				StartCoroutine("timeIEnum");
 			}
@@ -339,9 +331,7 @@ public class VehicleUI : MonoBehaviour
 			soundAcc.GetComponent<AudioSource>().Stop();
 			acciFingId =-1;
 			vhCtr.updateBrake(1);
-			soundAcc.GetComponent<AudioSource>().Stop();
 			brkFingId =-1;
-    } else {
     }
 	
 }
