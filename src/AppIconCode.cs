@@ -52,21 +52,21 @@ public class AppIconCode : MonoBehaviour
             Debug.Log("WWW Ok!: " + www.data);
 			// Feed entries are separated by '|' and each entry is "package###imageUrl"; the pick
 			// is uniform, so with 4 entries Range(0,4) yields 0 to 3.
-			var result=Regex.Split(www.data,"\\|");
-			 int rmprn=UnityEngine.Random.Range(0,result.Length);
-			 Debug.Log("result.Length::: "+result.Length);
-			 Debug.Log("rmprnrmprn::: "+rmprn);
+			var entries=Regex.Split(www.data,"\\|");
+			 int randomIndex=UnityEngine.Random.Range(0,entries.Length);
+			 Debug.Log("result.Length::: "+entries.Length);
+			 Debug.Log("rmprnrmprn::: "+randomIndex);
 		
-			var result2=Regex.Split(result[rmprn],"###");
+			var entryParts=Regex.Split(entries[randomIndex],"###");
             // An entry without "###" (for example a trailing empty entry) hides the icon instead
-            // of throwing on result2[1].
-            if (result2.Length < 2)
+            // of throwing on entryParts[1].
+            if (entryParts.Length < 2)
             {
                 img.SetActive(false);
                 yield break;
             }
-            string entryPackage = result2[0].Trim();
-            string url = result2[1].Trim();
+            string entryPackage = entryParts[0].Trim();
+            string url = entryParts[1].Trim();
 
             // Only a dotted package name and an absolute http or https image URL are accepted;
             // anything else hides the icon, so package stays null.

@@ -48,12 +48,12 @@ public class VehicleUI : MonoBehaviour
 	{
 		// An empty or missing "starData" leaves nine null slots, which concatenate as empty
 		// strings, so the saved string still has nine fields.
-		string[] spArr = new string[9];
+		string[] starFields = new string[9];
 		string strData = PlayerPrefs.GetString("starData");
 		if(strData != string.Empty)
 		{
-			spArr=	strData.Split('|');
-			Debug.Log(spArr.Length);
+			starFields=	strData.Split('|');
+			Debug.Log(starFields.Length);
 		}
 		string val = "0";
 		// Six boxes left is three stars, five is two, four is one; fewer keeps "0".
@@ -70,26 +70,26 @@ public class VehicleUI : MonoBehaviour
 			val = "3";
 		}
 		
-		string postasd = string.Empty;
+		string newStarData = string.Empty;
 		// Rebuilds the pipe-separated list with only the current level's field replaced, e.g.
 		// level 2 with five boxes turns "3|0|0" into "3|2|0".
-		for(int i=0;i<spArr.Length;i++)
+		for(int i=0;i<starFields.Length;i++)
 		{
 			if(i==GameConstant.levelNo-1)
 			{
-				postasd = postasd + val;
+				newStarData = newStarData + val;
 			}
 			else
 			{
-				postasd = postasd + spArr[i];
+				newStarData = newStarData + starFields[i];
 			}
-			if(i<spArr.Length-1)
+			if(i<starFields.Length-1)
 			{
-				postasd = postasd + "|";
+				newStarData = newStarData + "|";
 			}
 		}
-		Debug.Log("result"+ postasd);
-		PlayerPrefs.SetString("starData", postasd);
+		Debug.Log("result"+ newStarData);
+		PlayerPrefs.SetString("starData", newStarData);
 	}
 
 	void Start ()

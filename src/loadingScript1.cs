@@ -9,7 +9,7 @@ public class loadingScript1 : MonoBehaviour
 	public Texture2D[] perText;
 	int curTime;
 	AsyncOperation async;
-	int dh;
+	int step;
 	int time;
 	float check;
 	bool showAdStil;
@@ -20,7 +20,7 @@ public class loadingScript1 : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		dh = 0;
+		step = 0;
 		showAdStil = false;
 		perLabel.text = "00%";
 		per.mainTexture = perText[0];
@@ -36,65 +36,65 @@ public class loadingScript1 : MonoBehaviour
 	{
 		// Each call moves one step, so 100% shows after about ten seconds; perText needs at least
 		// ten textures.
-		if(dh >= 0 && dh < 1)
+		if(step >= 0 && step < 1)
 		{
 			perLabel.text ="10%";
 			per.mainTexture = perText[0];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 1 && dh < 2)
+		else if(step >= 1 && step < 2)
 		{
 			perLabel.text = "20%";
 			per.mainTexture = perText[1];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 2 && dh < 3)
+		else if(step >= 2 && step < 3)
 		{
 			perLabel.text = "30%";
 			per.mainTexture = perText[2];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 3 && dh < 4)
+		else if(step >= 3 && step < 4)
 		{
 			perLabel.text ="40%";
 			per.mainTexture = perText[3];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 4 && dh < 5)
+		else if(step >= 4 && step < 5)
 		{
 			perLabel.text = "50%";
 			per.mainTexture = perText[4];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 5 && dh < 6)
+		else if(step >= 5 && step < 6)
 		{
 			perLabel.text = "60%";
 			per.mainTexture = perText[5];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 6 && dh < 7)
+		else if(step >= 6 && step < 7)
 		{
 			perLabel.text ="70%";
 			per.mainTexture = perText[6];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 7 && dh < 8)
+		else if(step >= 7 && step < 8)
 		{
 			perLabel.text = "80%";
 			per.mainTexture = perText[7];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 8 && dh < 9)
+		else if(step >= 8 && step < 9)
 		{
 			perLabel.text = "90%";
 			per.mainTexture = perText[8];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
-		else if(dh >= 9 && dh <10)
+		else if(step >= 9 && step <10)
 		{
 			perLabel.text ="100%";
 			per.mainTexture = perText[9];
-			dh = dh+ 1;
+			step = step+ 1;
 		}
 		else
 		{
