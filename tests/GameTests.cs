@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// Each test builds its scene through the start's own scene code and plays the start's input events.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	static StringWriter output;
 
